@@ -248,7 +248,7 @@ namespace DAL.ImportExport.Forms
 				return true;
 			// Same column math as in the selection handler: a caret inside the 11-character prefix
 			// swallows the key, which keeps the line number from being edited.
-			int start = TextBox.Text.LastIndexOf( "\n", TextBox.SelectionStart, TextBox.SelectionStart );
+			int start = TextBox.Text.LastIndexOf( "\n", Math.Max( TextBox.SelectionStart - 1, 0 ), TextBox.SelectionStart );
 			start = start == -1 ? 0 : start + 1;
 			int col = TextBox.SelectionStart - start - 11;
 			if( col < 0 )
@@ -263,7 +263,7 @@ namespace DAL.ImportExport.Forms
 			try
 			{
 				// Finds where the caret's line starts; -1 means the first line.
-				int start = TextBox.Text.LastIndexOf( "\n", TextBox.SelectionStart, TextBox.SelectionStart );
+				int start = TextBox.Text.LastIndexOf( "\n", Math.Max( TextBox.SelectionStart - 1, 0 ), TextBox.SelectionStart );
 				start = start == -1 ? 0 : start + 1;
 				int col = TextBox.SelectionStart - start - 11;
 				Spalte.Text = col < 0 ? "" : "Spalte " + ( col + 1 ).ToString();

@@ -41,6 +41,16 @@ namespace DAL.ImportExport.Tests
 		}
 
 		[Fact]
+		public void CaretAtTheEndOfARowBelongsToThatRow()
+		{
+			using( ImportLinesDialog Dialog = Open( Lines ) )
+			{
+				Assert.Equal( "Schlüssel \"K1\" ist bereits importiert | Spalte 12", Status( Dialog, 22 ) );
+				Assert.Equal( "Schlüssel \"K1\" ist bereits importiert | ", Status( Dialog, 0 ) );
+			}
+		}
+
+		[Fact]
 		public void ReimportLeavesOnlyTheRowsThatStillFail()
 		{
 			using( ImportLinesDialog Dialog = Open( Lines ) )
