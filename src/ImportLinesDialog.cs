@@ -120,9 +120,8 @@ namespace DAL.ImportExport.Forms
 				bool f = false;
 				foreach( string s1 in ie.ImportLine.Items )
 				{
-					// Backslashes are doubled and "\n" is escaped so field text does not act as
-					// RTF control words.
-					w.Write( (f?"\\highlight1 ":"\\highlight2 ") + s1.Replace( "\\\\", "\\\\\\\\" ).Replace( "\\n", "\\\\n" ) );
+					// Every backslash is doubled so field text does not act as RTF control words.
+					w.Write( (f?"\\highlight1 ":"\\highlight2 ") + s1.Replace( "\\", "\\\\" ) );
 					f = !f;
 				}
 				w.Write( "\\par\n" );

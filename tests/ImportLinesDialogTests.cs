@@ -51,6 +51,13 @@ namespace DAL.ImportExport.Tests
 		}
 
 		[Fact]
+		public void BackslashesShowAsTheLineHasThem()
+		{
+			using( ImportLinesDialog Dialog = Open( ";C:\\Bilder\\neu\\x.jpg;" ) )
+				Assert.Equal( "Zeile 00001;C:\\Bilder\\neu\\x.jpg;\n", Dialog.Controls["TextBox"].Text );
+		}
+
+		[Fact]
 		public void ReimportLeavesOnlyTheRowsThatStillFail()
 		{
 			using( ImportLinesDialog Dialog = Open( Lines ) )
