@@ -120,8 +120,9 @@ namespace DAL.ImportExport.Forms
 				bool f = false;
 				foreach( string s1 in ie.ImportLine.Items )
 				{
-					// Every backslash is doubled so field text does not act as RTF control words.
-					w.Write( (f?"\\highlight1 ":"\\highlight2 ") + s1.Replace( "\\", "\\\\" ) );
+					// Every backslash and brace is escaped so field text does not act as RTF control
+					// words or groups.
+					w.Write( (f?"\\highlight1 ":"\\highlight2 ") + s1.Replace( "\\", "\\\\" ).Replace( "{", "\\{" ).Replace( "}", "\\}" ) );
 					f = !f;
 				}
 				w.Write( "\\par\n" );
@@ -245,12 +246,12 @@ namespace DAL.ImportExport.Forms
 			// Return in the text box is taken here and never reaches the form.
 			if( keyData == Keys.Return && this.ActiveControl == TextBox )
 				return true;
-			// Same column math as in the selection handler: a caret inside the 11-character prefix
-			// swallows the key, which keeps the line number from being edited.
+			// Same column math as in the selection handler: while the text box is active, a caret inside
+			// the 11-character prefix swallows the key, which keeps the line number from being edited.
 			int start = TextBox.Text.LastIndexOf( "\n", Math.Max( TextBox.SelectionStart - 1, 0 ), TextBox.SelectionStart );
 			start = start == -1 ? 0 : start + 1;
 			int col = TextBox.SelectionStart - start - 11;
-			if( col < 0 )
+			if( col < 0 && this.ActiveControl == TextBox )
 				return true;
 			return base.ProcessDialogKey( keyData );
 		}
@@ -298,11 +299,11 @@ namespace DAL.ImportExport.Forms
 			System.Text.StringBuilder SB = new System.Text.StringBuilder( TextBox.Text.Length );
 			System.IO.StringReader r = new System.IO.StringReader( TextBox.Text );
 			string s;
-			while( ( s = r.ReadLine() ) != null )
-				SB.Append( s.Substring( 11 ) + "\n" );
 			Cursor = Cursors.WaitCursor;
 			try
 			{
+				while( ( s = r.ReadLine() ) != null )
+					SB.Append( s.Substring( 11 ) + "\n" );
 				System.Threading.Thread th = _Import.ImportItems( ItemTyp, SB.ToString() );
 				// Pumps messages until the import thread ends, so the dialog keeps painting while
 				// the cursor stays busy.

@@ -50,11 +50,24 @@ namespace DAL.ImportExport.Tests
 			}
 		}
 
-		[Fact]
-		public void BackslashesShowAsTheLineHasThem()
+		// Runs Action on the form opened last, once the modal dialog that the caller opens next is up.
+		private static Timer WhenShown( Action<Form> Action )
 		{
-			using( ImportLinesDialog Dialog = Open( ";C:\\Bilder\\neu\\x.jpg;" ) )
-				Assert.Equal( "Zeile 00001;C:\\Bilder\\neu\\x.jpg;\n", Dialog.Controls["TextBox"].Text );
+			Timer Timer = new Timer();
+			Timer.Tick += delegate
+			{
+				Timer.Stop();
+				Action( Application.OpenForms[Application.OpenForms.Count - 1] );
+			};
+			Timer.Start();
+			return Timer;
+		}
+
+		[Fact]
+		public void BackslashesAndBracesShowAsTheLineHasThem()
+		{
+			using( ImportLinesDialog Dialog = Open( ";C:\\Bilder\\neu\\x.jpg;{Name};" ) )
+				Assert.Equal( "Zeile 00001;C:\\Bilder\\neu\\x.jpg;{Name};\n", Dialog.Controls["TextBox"].Text );
 		}
 
 		[Fact]
@@ -66,6 +79,12 @@ namespace DAL.ImportExport.Tests
 				Box.Text = "Zeile 00002K2;Doppelt;\nZeile 00003;Leer;\n";
 				( (Button)Dialog.Controls["Panel"].Controls["ButtonImport"] ).PerformClick();
 				Assert.Equal( "Zeile 00002;Leer;\n", Box.Text );
+				// A row cut into its prefix is not imported; a warning says so.
+				string Caption = null;
+				Box.Text = "Zeile 0000";
+				using( WhenShown( delegate( Form Warning ) { Caption = Warning.Text; Warning.Close(); } ) )
+					( (Button)Dialog.Controls["Panel"].Controls["ButtonImport"] ).PerformClick();
+				Assert.Equal( "Fehler beim Datenimport", Caption );
 			}
 		}
 
@@ -74,19 +93,9 @@ namespace DAL.ImportExport.Tests
 		{
 			string Path = System.IO.Path.Combine( System.IO.Path.GetTempPath(), Guid.NewGuid() + ".mls" );
 			using( ImportLinesDialog Dialog = Open( Lines ) )
-			using( Timer Timer = new Timer() )
-			{
-				// Once the save dialog is up, types the file name into its focused box and accepts.
-				Timer.Tick += delegate
-				{
-					Timer.Stop();
-					Form SaveDialog = Application.OpenForms[Application.OpenForms.Count - 1];
-					SaveDialog.ActiveControl.Text = Path;
-					SaveDialog.AcceptButton.PerformClick();
-				};
-				Timer.Start();
+			// Once the save dialog is up, types the file name into its focused box and accepts.
+			using( WhenShown( delegate( Form SaveDialog ) { SaveDialog.ActiveControl.Text = Path; SaveDialog.AcceptButton.PerformClick(); } ) )
 				( (Button)Dialog.Controls["Panel"].Controls["Save"] ).PerformClick();
-			}
 			Assert.Equal( new string[] { "K1;Doppelt;", ";Leer;" }, System.IO.File.ReadAllLines( Path ) );
 			System.IO.File.Delete( Path );
 		}
