@@ -269,8 +269,7 @@ namespace DAL.ImportExport.Forms
 				Spalte.Text = col < 0 ? "" : "Spalte " + ( col + 1 ).ToString();
 				// Reads the five digits after "Zeile " and finds the matching error text; a
 				// non-numeric or too short line throws and clears the description.
-				string a = TextBox.Text.Substring( start + "Zeile ".Length, 5 );
-				int LineNumber = int.Parse( a );
+				int LineNumber = int.Parse( TextBox.Text.Substring( start + "Zeile ".Length, 5 ) );
 				foreach( ImportException ie in (ArrayList)_Import.ImportExceptions[ItemTyp] )
 				{
 					if(ie.ImportLine==null)
